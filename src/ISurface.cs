@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Common
+{
+	public interface ISurface
+	{
+		Material Material { get; }
+		string Name { get; }
+	}
+}
