@@ -6,17 +6,11 @@ namespace Common
 	{
 		readonly string colorName;
 
-		/// <summary>
-		/// Never assigned here, so it holds a null colorName; GetHashCode on it throws.
-		/// </summary>
-		public static ColorSurface Default;
+		public static readonly ColorSurface Default = new ColorSurface("Default");
 
 		public Material Material { get { return MaterialManager.GetMaterial(colorName); } }
 
-		/// <summary>
-		/// This bracketed text is what Polygon.Save writes as the surface attribute.
-		/// </summary>
-		public string Name { get { return string.Format("[Surface: {0}]", colorName); } }
+		public string Name { get { return colorName; } }
 
 		public ColorSurface(string colorName)
 		{
