@@ -66,7 +66,7 @@ namespace Common
         /// </summary>
         public Vector3? GetIntersection(Ray ray)
         {
-            var p = GetClosestPoint(new Line(ray.origin, ray.direction));
+            var p = GetClosestPoint(ray.ToLine());
             if (p != null && ray.Contains(p.Value))
                 return p;
             return null;
@@ -74,7 +74,7 @@ namespace Common
 
         public Vector3? GetIntersection(Segment segment)
         {
-            var p = GetClosestPoint(new Line(segment.Start, segment.Vector));
+            var p = GetClosestPoint(segment.ToLine());
             if (p != null && segment.Contains(p.Value))
                 return p;
             return null;

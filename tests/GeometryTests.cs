@@ -18,13 +18,14 @@ public class GeometryTests
     public void PlaneMeasures()
     {
         Near(new Vector3(1, 2, 0), Floor.Project(new Vector3(1, 5, 0)));
-        Near(new Vector3(1, 2, 0), Floor.Project(new Segment(new Vector3(1, 5, 0), new Vector3(3, -1, 0))).Start);
-        Near(new Vector3(3, 2, 0), Floor.Project(new Segment(new Vector3(1, 5, 0), new Vector3(3, -1, 0))).End);
+        var segment = Floor.Project(new Segment(new Vector3(1, 5, 0), new Vector3(3, -1, 0)));
+        Assert.Equal(new Segment(new Vector3(1, 2, 0), new Vector3(3, 2, 0)), segment);
         var ray = Floor.Project(new Ray(Vector3.zero, new Vector3(1, 1, 0)));
         Near(new Vector3(0, 2, 0), ray.origin);
         Near(X, ray.direction);
-        Near(new Vector3(0, 2, 0), Floor.Project(new Line(Vector3.zero, Y)).Origin);
-        Near(Vector3.zero, Floor.Project(new Line(Vector3.zero, Y)).Direction);
+        var line = Floor.Project(new Line(Vector3.zero, new Vector3(1, 1, 0)));
+        Near(new Vector3(0, 2, 0), line.Origin);
+        Near(X, line.Direction);
 
         Assert.Equal(-3f, Floor.GetDistanceToPoint(new Vector3(0, -1, 0)), 4);
         Assert.Equal(3f, Floor.GetDistanceAbs(new Vector3(0, -1, 0)), 4);

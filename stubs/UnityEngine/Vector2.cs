@@ -16,10 +16,5 @@ namespace UnityEngine
         {
             return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0}, {1})", x, y);
-        }
     }
 }
