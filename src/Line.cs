@@ -28,16 +28,6 @@ namespace Common
             return Vector3.Distance(point, Project(point));
         }
 
-        public float GetDistance(Line other)
-        {
-            var p = GetClosestPoint(other);
-            if (p == null)
-            {
-                return other.GetDistance(Origin);
-            }
-            return other.GetDistance(p.Value);
-        }
-
         /// <summary>
         /// The point on this line nearest the other line, found by making the vector between the
         /// two nearest points perpendicular to both directions. Parallel lines give null.

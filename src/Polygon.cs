@@ -266,9 +266,9 @@ namespace Common
 				}
 			}
 
-			// More than two vertices on the plane can only mean the polygon was not convex, or the
-			// cut runs along an edge.
-			if (numCoplanar > 2)
+			// More than two vertices on the plane, but not all of them, can only mean the polygon was
+			// not convex, or the cut runs along an edge.
+			if (numCoplanar > 2 && numCoplanar < VertexCount)
 				throw new InvalidOperationException("Non-convex polygon");
 
 			// Vertices that lie only on the plane, or below it, leave the polygon whole; the same

@@ -136,15 +136,9 @@ namespace Common
             var line1 = other.ToLine();
             var p = line0.GetClosestPoint(line1);
 
-            //lines are parallel
-            if (p == null)
-            {
-                return line0.GetDistance(line1);
-            }
-
             //if closest point of the intersection of the two lines is contained in both segments
-            //then thats the closest distance
-            if (Contains(p.Value))
+            //then thats the closest distance; parallel lines have none, and an endpoint is closest
+            if (p != null && Contains(p.Value))
             {
                 var v = line1.Project(p.Value);
                 if (other.Contains(v))

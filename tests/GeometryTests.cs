@@ -115,6 +115,7 @@ public class GeometryTests
         Assert.Equal(1f, s.GetDistance(new Segment(new Vector3(1, 1, 1), new Vector3(1, 1, -1))), 4);
         Assert.Equal(2f, s.GetDistance(new Segment(new Vector3(6, 0, -1), new Vector3(6, 0, 1))), 4);
         Assert.Equal(1f, s.GetDistance(new Segment(new Vector3(1, 1, 0), new Vector3(3, 1, 0))), 4);
+        Assert.Equal(new Vector3(6, 1, 0).magnitude, s.GetDistance(new Segment(new Vector3(10, 1, 0), new Vector3(12, 1, 0))), 4);
 
         Assert.True(s.Contains(new Segment(X, new Vector3(3, 0, 0))));
         Assert.False(s.Contains(new Segment(X, new Vector3(5, 0, 0))));

@@ -101,7 +101,7 @@ public class PolygonTests
     }
 
     [Fact]
-    public void SliceKeepsAPolygonOnOneSideAndRejectsOneInThePlane()
+    public void SliceKeepsAPolygonOnOneSideOrInThePlaneAndRejectsANonConvexOne()
     {
         var square = Square(Surface.Stone);
         Polygon<Surface> above, below;
@@ -112,7 +112,12 @@ public class PolygonTests
         Assert.Same(square, above);
         Assert.Null(below);
 
-        var error = Assert.Throws<InvalidOperationException>(() => square.Slice(new Plane(Up, 0f), out above, out below));
+        square.Slice(new Plane(Up, 0f), out above, out below);
+        Assert.Null(above);
+        Assert.Same(square, below);
+
+        var notConvex = new Polygon<Surface>(new[] { V(0, 0), V(1, 0), V(0, 1), V(0, 2), V(-1, 2) }, Surface.Stone);
+        var error = Assert.Throws<InvalidOperationException>(() => notConvex.Slice(new Plane(new Vector3(1, 0, 0), 0f), out above, out below));
         Assert.Equal("Non-convex polygon", error.Message);
     }
 
