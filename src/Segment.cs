@@ -64,7 +64,7 @@ namespace Common
         /// Swaps the ends in place. Called on a copy of the struct, such as one read from a list,
         /// only the copy changes. The same applies to AddLength.
         /// </summary>
-        public void ReserveInPlace()
+        public void ReverseInPlace()
         {
             Vector3 temp = Start;
             Start = End;

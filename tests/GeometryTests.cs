@@ -153,7 +153,7 @@ public class GeometryTests
         Assert.True(s.Equals(reversed, true));
         Assert.False(s.Equals(reversed, false));
 
-        reversed.ReserveInPlace();
+        reversed.ReverseInPlace();
         Assert.Equal(s, reversed);
         reversed.AddLength(3);
         Near(new Vector3(5, 0, 0), reversed.End);
