@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Common
 {
-    [DebuggerDisplay("Start={Start}, EndUpdate={End}")]
+    [DebuggerDisplay("Start={Start}, End={End}")]
     public struct Segment
     {
         /// <summary>
