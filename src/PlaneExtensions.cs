@@ -81,9 +81,7 @@ namespace Common
 
         public static float GetAngle180(this Plane plane, Plane other)
         {
-            Vector3 d1 = plane.normal;
-            Vector3 d2 = other.normal;
-            return Geometry.GetAngle180(d1, d2);
+            return Geometry.GetAngle180(plane.normal, other.normal);
         }		
         public static float GetDistanceAbs(this Plane plane, Vector3 point)
         {
@@ -112,8 +110,7 @@ namespace Common
             float distance;
             if (plane.Raycast(ray, out distance))
             {
-                var point = ray.GetPoint(distance);
-                return point;
+                return ray.GetPoint(distance);
             }
             return null;
         }

@@ -48,8 +48,7 @@ namespace Common
 			int i = 0;
 			foreach (var vertexElement in polygonElement.Elements())
 			{
-				var vertex = new Vertex(vertexElement);
-				Vertices[i] = vertex;
+				Vertices[i] = new Vertex(vertexElement);
 				i++;
 			}
 		}
@@ -62,8 +61,7 @@ namespace Common
 
 			for (int i = 0; i < Vertices.Length; i++)
 			{
-				var vertex = Vertices[i];
-				vertex.Save(polygonElement, i);
+				Vertices[i].Save(polygonElement, i);
 			}
 
 			return polygonElement;

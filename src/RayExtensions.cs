@@ -13,8 +13,7 @@ namespace Common
 			if (dir > 0) // in front of ray
 			{
 				// project on ray
-				var projection = ray.origin + ray.direction * dir;
-				return projection;
+				return ray.origin + ray.direction * dir;
 			}
 
 			// behind ray
