@@ -27,7 +27,7 @@ namespace Common {
 
     public static class ComponentExtensions {
         /// <summary>
-        /// DevNote: generic version of Instantiate
+        /// Generic version of Instantiate
         /// </summary>
         public static T Instantiate<T>(this T obj) where T : Object {
             // Object here is UnityEngine.Object; the clone comes back as T without a cast.
